@@ -67,16 +67,8 @@ namespace UnityEngine
         /// <summary>
         /// Calls the named method, private ones too, on each script of an active object.
         /// </summary>
-        public void SendMessage(string method, object value = null)
-        {
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-            {
-                if (activeSelf)
-                {
-                    Engine.Call(script, method, value);
-                }
-            }
-        }
+        public void SendMessage(string method, object value = null) =>
+            Engine.Each(components.OfType<MonoBehaviour>().ToList(), method, value);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.objects.Where(o => o.activeSelf && o.tag == tag).ToArray();
@@ -203,13 +195,16 @@ namespace UnityEngine
             }
         }
 
-        static void Each(List<MonoBehaviour> scripts, string method)
+        /// <summary>
+        /// Calls the named method on each script whose object is still active.
+        /// </summary>
+        internal static void Each(List<MonoBehaviour> scripts, string method, object value = null)
         {
             foreach (MonoBehaviour script in scripts)
             {
                 if (script.gameObject.activeSelf)
                 {
-                    Call(script, method);
+                    Call(script, method, value);
                 }
             }
         }

@@ -9,6 +9,7 @@ public class Fuelbar : MonoBehaviour
     public Image fuelBar;
     public bool oneTime;
     public float FuelConsumptionFactor;
+    bool outOfGas;
     // Start is called before the first frame update
     void Start()
     {
@@ -24,8 +25,9 @@ public class Fuelbar : MonoBehaviour
             // Drain per second equals FuelConsumptionFactor: 0.02 empties a full bar in 50
             // seconds.
             fuelBar.fillAmount -= FuelConsumptionFactor * Time.deltaTime;
-            if (fuelBar.fillAmount <= 0)
+            if (fuelBar.fillAmount <= 0 && !outOfGas)
             {
+                outOfGas = true;
                 ads_manager.Instance.show_inter();
                 PlayerPrefs.SetString("GameOver", "Gas");
                 StartCoroutine(GameFail(2f));

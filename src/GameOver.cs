@@ -47,8 +47,8 @@ public class GameOver : MonoBehaviour
             ads_manager.Instance.show_inter();
             Dialogues[0].SetActive(true);
             // Unlocks the level after the one just finished: finishing level 2 sets LevelsUnlocked
-            // to 3.
-            mDataManager.LevelsUnlocked = mDataManager.CurrentLevelNo + 1;
+            // to 3, unless more are unlocked already.
+            mDataManager.LevelsUnlocked = Mathf.Max(mDataManager.LevelsUnlocked, mDataManager.CurrentLevelNo + 1);
             Debug.Log("LevelCompleted" + mDataManager.CurrentLevelNo);
             Debug.Log("LevelUnlocked" + mDataManager.LevelsUnlocked);
             // Levels count from 0, so the last one is MaxGameLevelNo - 1 and has no Next.

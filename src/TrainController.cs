@@ -16,8 +16,8 @@ public class TrainController : MonoBehaviour
 
     void SliderValue()
     {
-        // Uses TrainSpeed from the previous call, because it is only recomputed below.
-        TrainEngineSource.volume = TrainEngineSource.volume * TrainSpeed;
+        // The engine sound follows the slider, in either direction.
+        TrainEngineSource.volume = Mathf.Abs(TrainSpeedSlider.value);
 
         // The slider value is scaled by 30: a value of 0.5 gives speed 15.
         TrainSpeed = TrainSpeedSlider.value * 30;
@@ -39,6 +39,7 @@ public class TrainController : MonoBehaviour
     void Start()
     {
         TrainEngineSource = gameObject.GetComponent<AudioSource>();
+        TrainSpeedSlider.onValueChanged.AddListener((init) => { splineMoveObj.speed = TrainSpeed; splineMoveObj.onStart = true; });
     }
 
     // Update is called once per frame
@@ -46,7 +47,6 @@ public class TrainController : MonoBehaviour
     {
 
         SliderValue();
-        TrainSpeedSlider.onValueChanged.AddListener((init) => { splineMoveObj.speed = TrainSpeed; splineMoveObj.onStart = true; });
 
     }
 

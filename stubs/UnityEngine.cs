@@ -269,6 +269,8 @@ namespace UnityEngine
         public static float Round(float f) => MathF.Round(f);
 
         public static float Abs(float f) => Math.Abs(f);
+
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Time

@@ -121,6 +121,7 @@ public class JobTests
         Assert.InRange(At("Train").z, 14.5f, 15.5f);
         Run("slide -0.5", "wait 0.02");
         Assert.Equal("15", Game.Find("SpeedText").GetComponent<Text>().text);
+        Assert.Equal(0.5f, Game.Find("Train").GetComponent<AudioSource>().volume);
     }
 
     [Fact]
@@ -133,7 +134,7 @@ public class JobTests
         Assert.Equal(1, Fill("FuelBar"));
         Run("wait 50.1");
         Assert.Equal("Gas", PlayerPrefs.GetString("GameOver"));
-        Assert.Contains("interstitial ad", output.ToString());
+        Assert.Equal(1, Printed("interstitial ad"));
         Assert.Equal("XX_GamePlay", Engine.scene);
         Run("wait 2.1");
         Assert.Equal("OO_GameOver", Engine.scene);
@@ -212,6 +213,9 @@ public class JobTests
         Game.Start("OO_GameOver");
         Assert.True(Shown("LevelComplete"));
         Assert.False(Shown("Next"));
+        Assert.Equal(10, PlayerPrefs.GetInt("LevelsUnlocked"));
+        PlayerPrefs.SetInt("CurrentLevelNo", 2);
+        Game.Start("OO_GameOver");
         Assert.Equal(10, PlayerPrefs.GetInt("LevelsUnlocked"));
     }
 

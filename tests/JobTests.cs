@@ -34,7 +34,7 @@ public class JobTests
     int Printed(string line) => output.ToString().Split('\n').Count(l => l.Trim() == line);
 
     [Fact]
-    public void J1_PlayLoadsTrainSelectionOnTheNextFrame()
+    public void PlayLoadsTrainSelectionOnTheNextFrame()
     {
         Game.Start("00_MainMenu");
         Run("click Play");
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_ExitPanelOpensClosesAndQuits()
+    public void ExitPanelOpensClosesAndQuits()
     {
         Game.Start("00_MainMenu");
         Run("click Quit");
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_LinksOpenTheirAddresses()
+    public void LinksOpenTheirAddresses()
     {
         Game.Start("00_MainMenu");
         Run("click MoreApps", "click RateUs", "click Facebook", "click Twitter");
@@ -70,7 +70,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_BannerAtStartAndRemoveAdsHiddenOnlyWhenPurchased()
+    public void BannerAtStartAndRemoveAdsHiddenOnlyWhenPurchased()
     {
         Game.Start("00_MainMenu");
         Assert.Equal(1, Printed("banner ad"));
@@ -83,7 +83,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_CameraCirclesTheTrainLookingAtIt()
+    public void CameraCirclesTheTrainLookingAtIt()
     {
         Game.Start("01_TrainSelection");
         Run("wait 2.5");
@@ -95,7 +95,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_UnlockedLevelsOpenAndSelectLoadsGamePlay()
+    public void UnlockedLevelsOpenAndSelectLoadsGamePlay()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 2);
         Game.Start("01_TrainSelection");
@@ -113,7 +113,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_SliderSetsTheTrainSpeed()
+    public void SliderSetsTheTrainSpeed()
     {
         Game.Start("XX_GamePlay");
         Run("slide 0.5", "wait 1");
@@ -125,7 +125,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_FuelDrainsRefillsAndRunsOut()
+    public void FuelDrainsRefillsAndRunsOut()
     {
         Game.Start("XX_GamePlay");
         Run("wait 10");
@@ -142,7 +142,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_BustsCountAndGangstersHide()
+    public void BustsCountAndGangstersHide()
     {
         Game.Start("XX_GamePlay");
         Run("hit Gangster1 Train");
@@ -158,7 +158,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_HeliFacesTheLastEnemyInRange()
+    public void HeliFacesTheLastEnemyInRange()
     {
         Game.Start("XX_GamePlay");
         Vector3 toGangster2 = (At("Gangster2") - At("Heli")).normalized;
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_CarWheelsSpinUntilTheTrainTouchesIt()
+    public void CarWheelsSpinUntilTheTrainTouchesIt()
     {
         Game.Start("XX_GamePlay");
         Transform wheel = Game.Find("Wheel4").transform;
@@ -182,7 +182,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_PauseFreezesAndResumeRestartHomeUndoIt()
+    public void PauseFreezesAndResumeRestartHomeUndoIt()
     {
         Game.Start("XX_GamePlay");
         Run("slide 0.5", "wait 1", "click Pause");
@@ -204,7 +204,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_LevelCompleteOnTheLastLevelUnlocksAndHidesNext()
+    public void LevelCompleteOnTheLastLevelUnlocksAndHidesNext()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 9);
         Game.Start("01_TrainSelection");
@@ -220,7 +220,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_ButtonsLoadTheirScenesAndNextWrapsLevel9To0()
+    public void ButtonsLoadTheirScenesAndNextWrapsLevel9To0()
     {
         foreach ((string button, string scene) in new[] { ("Next", "XX_GamePlay"), ("Restart", "XX_GamePlay"), ("Home", "00_MainMenu") })
         {

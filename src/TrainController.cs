@@ -39,7 +39,7 @@ public class TrainController : MonoBehaviour
     void Start()
     {
         TrainEngineSource = gameObject.GetComponent<AudioSource>();
-        TrainSpeedSlider.onValueChanged.AddListener((init) => { splineMoveObj.speed = TrainSpeed; splineMoveObj.onStart = true; });
+        TrainSpeedSlider.onValueChanged.AddListener((value) => { splineMoveObj.speed = TrainSpeed; splineMoveObj.onStart = true; });
     }
 
     // Update is called once per frame
